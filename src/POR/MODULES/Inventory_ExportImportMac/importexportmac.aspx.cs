@@ -67,7 +67,7 @@ public class Inventory_ImportExportMac : System.Web.UI.Page
                 HttpPostedFile hpf = hfc[i];
                 if (hpf.ContentLength > 0)
                 {
-                    hpf.SaveAs(Server.MapPath("MacFile") + "\\" + Path.GetFileName(hpf.FileName));
+                    hpf.SaveAs(Server.MapPath("MacFile") + Path.DirectorySeparatorChar + Path.GetFileName(hpf.FileName));
 
                     string fullPath = Server.MapPath("MacFile") + Path.DirectorySeparatorChar + Path.GetFileName(hpf.FileName);
                     posInv.ImportExportDataFromMAC5_ReadDataFromMAC5TextFile(fullPath,
@@ -95,7 +95,7 @@ public class Inventory_ImportExportMac : System.Web.UI.Page
 
     private void DeleteOldUploadMacFile()
     {
-        DirectoryInfo di = new DirectoryInfo(Server.MapPath("MacFile") + "\\");
+        DirectoryInfo di = new DirectoryInfo(Server.MapPath("MacFile") + Path.DirectorySeparatorChar);
 
         FileInfo[] tmpFileList = di.GetFiles("*.txt");
         foreach(FileInfo file in tmpFileList)
