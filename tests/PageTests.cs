@@ -24,7 +24,7 @@ public class PageTests
         string macFile = Modules + "Inventory_ExportImportMac/MacFile/two.txt";
         string log = Modules + "LogFiles/ImportExportMac.log";
         File.Delete(log);
-        Assert.DoesNotContain("alert(", Upload("two.txt", "A1\tSugar\t2.5\nA2\tSalt\t1\n"));
+        Assert.DoesNotContain("alert(", Upload("two.mac", "A1\tSugar\t2.5\nA2\tSalt\t1\n"));
         Assert.True(File.Exists(macFile));
         Assert.Contains("alert('No data in file')", Upload("blank.txt", "\n\n"));
         Assert.False(File.Exists(macFile));

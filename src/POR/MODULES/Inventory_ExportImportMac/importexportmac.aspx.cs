@@ -53,6 +53,11 @@ public class Inventory_ImportExportMac : System.Web.UI.Page
         }
     }
 
+    protected void Page_Unload(object sender, EventArgs e)
+    {
+        conn.Close();
+    }
+
     protected void btnUpload_Click(object sender, EventArgs e)
     {
         DeleteOldUploadMacFile();
@@ -67,9 +72,9 @@ public class Inventory_ImportExportMac : System.Web.UI.Page
                 HttpPostedFile hpf = hfc[i];
                 if (hpf.ContentLength > 0)
                 {
-                    hpf.SaveAs(Server.MapPath("MacFile") + Path.DirectorySeparatorChar + Path.GetFileName(hpf.FileName));
+                    hpf.SaveAs(Server.MapPath("MacFile") + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(hpf.FileName) + ".txt");
 
-                    string fullPath = Server.MapPath("MacFile") + Path.DirectorySeparatorChar + Path.GetFileName(hpf.FileName);
+                    string fullPath = Server.MapPath("MacFile") + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(hpf.FileName) + ".txt";
                     posInv.ImportExportDataFromMAC5_ReadDataFromMAC5TextFile(fullPath,
                                                                              ref dataList,
                                                                              ref refResultText);
